@@ -715,6 +715,7 @@ public class MainMenuController : MonoBehaviour
         var fileName = "screenshot" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".png";
         var sourcePath = Path.Combine(dirPath, fileName);
         var desPath = "/mnt/sdcard/DCIM/Inde/" + fileName;
+        File.WriteAllBytes(sourcePath, bytes);
         if (File.Exists(sourcePath))
         {
             File.Move(sourcePath, desPath);

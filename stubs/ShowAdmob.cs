@@ -1,0 +1,26 @@
+// Stand-in for the rewarded-video ad plug-in (ShowAdmob): no ad network is reached; the video is taken
+// as watched to the end, then the reward event runs. One object is kept across scenes.
+using UnityEngine;
+using UnityEngine.Events;
+
+public class ShowAdmob : MonoBehaviour
+{
+	public static ShowAdmob Instance;
+
+	void Awake()
+	{
+		if (Instance != null)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		Instance = this;
+		DontDestroyOnLoad(gameObject);
+	}
+
+	public void videoButtonClicked(UnityEvent reward)
+	{
+		Debug.Log("Rewarded video: watched to the end");
+		reward.Invoke();
+	}
+}
