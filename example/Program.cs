@@ -35,6 +35,8 @@ public static class Program
 		Directory.CreateDirectory("/mnt/sdcard/DCIM/Inde/");
 		Scenes.Register();
 		UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+		// The scene loads at the end of the first frame; its Start calls run in the second.
+		PlayerLoop.Frame();
 		PlayerLoop.Frame();
 	}
 

@@ -10,17 +10,17 @@ namespace UnityEngine
 		public float drag, angularDrag;
 		bool resting;
 
-		/// <summary>A force over one physics step, on a mass of 1.</summary>
+		/// <summary>A force over one physics step, on a mass of 1; a force of zero adds nothing.</summary>
 		public void AddForce(Vector3 force)
 		{
 			velocity += force * Time.fixedDeltaTime;
-			resting = false;
+			resting = resting && force == Vector3.zero;
 		}
 
 		public void AddTorque(Vector3 torque)
 		{
 			angularVelocity += torque * Time.fixedDeltaTime;
-			resting = false;
+			resting = resting && torque == Vector3.zero;
 		}
 
 		/// <summary>The host brought the body to rest: it stays there until a force is added.</summary>
