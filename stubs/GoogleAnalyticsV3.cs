@@ -1,22 +1,9 @@
 // Stand-in for the Google Analytics plug-in (GoogleAnalyticsV3): no service is reached; each screen
-// the game logs is written through Debug.Log. Like the plug-in, one object is kept across scenes.
+// the game logs is written through Debug.Log. Like the plug-in, one object is kept across scenes (KeptAcrossScenes).
 using UnityEngine;
 
-public class GoogleAnalyticsV3 : MonoBehaviour
+public class GoogleAnalyticsV3 : KeptAcrossScenes<GoogleAnalyticsV3>
 {
-	static GoogleAnalyticsV3 instance;
-
-	void Awake()
-	{
-		if (instance != null)
-		{
-			Destroy(gameObject);
-			return;
-		}
-		instance = this;
-		DontDestroyOnLoad(gameObject);
-	}
-
 	public void LogScreen(string title)
 	{
 		Debug.Log("Analytics screen: " + title);

@@ -1,24 +1,11 @@
 // Stand-in for the NativeShare plug-in (the phone's share sheet): the screenshot is taken and written
-// to a file, and what would be shared is written through Debug.Log. One object is kept across scenes.
+// to a file, and what would be shared is written through Debug.Log. One object is kept across scenes (KeptAcrossScenes).
 using System.Collections;
 using System.IO;
 using UnityEngine;
 
-public class NativeShare : MonoBehaviour
+public class NativeShare : KeptAcrossScenes<NativeShare>
 {
-	static NativeShare instance;
-
-	void Awake()
-	{
-		if (instance != null)
-		{
-			Destroy(gameObject);
-			return;
-		}
-		instance = this;
-		DontDestroyOnLoad(gameObject);
-	}
-
 	public void ShareScreenshotWithText(string text)
 	{
 		StartCoroutine(Share(text));

@@ -1,21 +1,13 @@
 // Stand-in for the rewarded-video ad plug-in (ShowAdmob): no ad network is reached; the video is taken
-// as watched to the end, then the reward event runs. One object is kept across scenes.
+// as watched to the end, then the reward event runs. One object is kept across scenes (KeptAcrossScenes).
 using UnityEngine;
 using UnityEngine.Events;
 
-public class ShowAdmob : MonoBehaviour
+public class ShowAdmob : KeptAcrossScenes<ShowAdmob>
 {
-	public static ShowAdmob Instance;
-
-	void Awake()
+	public static ShowAdmob Instance
 	{
-		if (Instance != null)
-		{
-			Destroy(gameObject);
-			return;
-		}
-		Instance = this;
-		DontDestroyOnLoad(gameObject);
+		get { return kept; }
 	}
 
 	public void videoButtonClicked(UnityEvent reward)

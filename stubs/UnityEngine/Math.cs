@@ -87,11 +87,6 @@ namespace UnityEngine
 			return HashCode.Combine(x, y, z);
 		}
 
-		public override string ToString()
-		{
-			return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")";
-		}
-
 		/// <summary>Turns a toward b and scales its length between theirs: t = 1 gives b.</summary>
 		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
 		{
