@@ -35,8 +35,6 @@ public static class Program
 		Directory.CreateDirectory("/mnt/sdcard/DCIM/Inde/");
 		Scenes.Register();
 		UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
-		// The scene loads at the end of the first frame; its Start calls run in the second.
-		PlayerLoop.Frame();
 		PlayerLoop.Frame();
 	}
 
@@ -87,7 +85,8 @@ public static class Program
 				{
 					if (image.enabled)
 					{
-						Console.WriteLine(image.name + ": [" + (image.sprite == null ? "" : image.sprite.name) + "]");
+						Vector3 at = image.transform.position;
+						Console.WriteLine(image.name + ": [" + (image.sprite == null ? "" : image.sprite.name) + "] at " + Math.Round(at.x) + "," + Math.Round(at.y));
 					}
 				}
 				break;
