@@ -176,6 +176,10 @@ public class GameSceneTests : GameTest
 		Assert.Contains("Analytics screen: play map DroneMode", log);
 		Assert.Single(PlayerLoop.FindAll<MainMenuController>());
 		Assert.Equal("Drone Mode", Text("txtNameMode"));
+
+		Run("tap _btnOpenShop");
+
+		Assert.Equal(new Vector3(240f, 1000f, 0f), Find("bottleImage0").transform.position);
 	}
 
 	[Fact]
