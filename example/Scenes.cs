@@ -138,6 +138,8 @@ public static class Scenes
 		game.txtScore = NewText(canvas, "hudFlip", 540, 1800);
 		game.txtIsLevel = NewText(canvas, "hudIsLevel", 540, 1700);
 		game.txtHieghtScore = NewText(canvas, "hudHieghtScore", 540, 1600);
+		game.txtIsLevel.text = "SCORE";
+		game.txtHieghtScore.text = "0";
 		game.txtTries = NewText(canvas, "hudTries", 540, 1500);
 		game.panelWin = NewObject(canvas, "panelWin", 540, 960);
 		WinMove star = NewImage(game.panelWin, "winStar", 540, 1100, "star").gameObject.AddComponent<WinMove>();

@@ -64,6 +64,10 @@ public class GameController : MonoBehaviour
 			txtHieghtScore.text = model.Level.ToString();
 			txtTries.text = "TRIES " + model.Tries;
 		}
+		else if (InitializeGame.instance._gameMode.ModesReal == ModelID.ChallengeMode)
+		{
+			txtTries.text = "TRIES " + model.Tries + "/30";
+		}
 		else
 		{
 			txtTries.enabled = false;

@@ -46,8 +46,8 @@ public class InitializeGame : MonoBehaviour
 			detail.NameModes = mode.ToString();
 			detail.ModesID = mode;
 			detail.Level = 1;
-			// These modes land on any ground; the others check the map ID.
-			detail.isLevel = mode != ModelID.EndLess && mode != ModelID.FreeMode && mode != ModelID.DroneMode && mode != ModelID.TableMode;
+			// isLevel picks LEVEL or SCORE/HIGHSCORE on the HUD and the menu; Challenge has a HUD of its own.
+			detail.isLevel = mode != ModelID.EndLess && mode != ModelID.FreeMode && mode != ModelID.ChallengeMode && mode != ModelID.DroneMode && mode != ModelID.TableMode;
 			detail.MapInfo = CreateMap(mode);
 			game.Modes.Add(detail);
 		}

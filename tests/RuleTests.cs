@@ -82,10 +82,14 @@ public class RuleTests : GameTest
 		Mode(ModelID.ChallengeMode).Level = 5;
 		Mode(ModelID.ChallengeMode).Tries = 29;
 		Play(6);
+		Assert.Equal("TRIES 29/30", Text("hudTries"));
 		Run(Throw, "wait 0.3", "hit Plane", "wait 1.1");
 
 		Assert.Equal(1, Mode(ModelID.ChallengeMode).Level);
 		Assert.Equal(0, Mode(ModelID.ChallengeMode).Tries);
+		Assert.Equal("TRIES 0/30", Text("hudTries"));
+		Run("tap _btnGotoMenu");
+		Assert.Equal("HIGHSCORE", Text("txtIsLevel"));
 	}
 
 	[Fact]
@@ -148,7 +152,7 @@ public class RuleTests : GameTest
 	{
 		Assert.Equal(Enum.GetValues<ModelID>(), Game.Modes.ConvertAll(m => m.ModesID));
 		Assert.All(Game.Modes, m => Assert.Equal(1, m.Level));
-		Assert.Equal(new[] { true, false, true, true, true, false, true, true, false, false }, Game.Modes.ConvertAll(m => m.isLevel));
+		Assert.Equal(new[] { true, false, true, true, true, false, false, true, false, false }, Game.Modes.ConvertAll(m => m.isLevel));
 		Assert.All(Game.Modes, m => Assert.Equal(221, m.MapInfo.Count));
 		Assert.True(Game.ListBottles[0].IsActive);
 		Assert.DoesNotContain(Game.ListBottles.GetRange(1, Game.ListBottles.Count - 1), b => b.IsActive);
