@@ -67,7 +67,6 @@ public class CheckEvenForBottle : MonoBehaviour
 			{
 				_isGrounded = true;
 			}
-			_isGrounded = true;
 		}
 	}
 	private void OnCollisionEnter(Collision taget)
@@ -432,8 +431,9 @@ public class CheckEvenForBottle : MonoBehaviour
 	IEnumerator DelayCheckInGround(Collision taget)
 	{
 		// City mode saves the wind strength and silences it, so the bottle is not pushed over
-		// while it settles. PlayNext puts the saved value back on a win.
-		if (InitializeGame.instance._gameMode.ModesReal == ModelID.CityMode)
+		// while it settles. PlayNext puts the saved value back on a win. A check started again
+		// finds the wind already silenced and keeps the value saved first.
+		if (InitializeGame.instance._gameMode.ModesReal == ModelID.CityMode && WindController.instance.windStrength != 0f)
 		{
 			tgGio = WindController.instance.windStrength;
 			WindController.instance.windStrength = 0f;
@@ -445,7 +445,7 @@ public class CheckEvenForBottle : MonoBehaviour
 
 		// A body still in motion gets a longer settle time, 0.35 s, than one already at rest, 0.05
 		// s.
-		if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+		if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 		{
 			yield return new WaitForSeconds(0.35f);
 		}
@@ -494,7 +494,7 @@ public class CheckEvenForBottle : MonoBehaviour
 										// moving, the whole check starts again. If it is still,
 										// the angle is read once more before it counts as a fall.
 										yield return new WaitForSeconds(0.15f);
-										if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+										if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 										{
 											StopCoroutine(DelayCheckInGround(taget));
 											StartCoroutine(DelayCheckInGround(taget));
@@ -543,7 +543,7 @@ public class CheckEvenForBottle : MonoBehaviour
 								else
 								{
 									yield return new WaitForSeconds(0.15f);
-									if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+									if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 									{
 										StopCoroutine(DelayCheckInGround(taget));
 										StartCoroutine(DelayCheckInGround(taget));
@@ -596,7 +596,7 @@ public class CheckEvenForBottle : MonoBehaviour
 									else
 									{
 										yield return new WaitForSeconds(0.15f);
-										if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+										if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 										{
 											StopCoroutine(DelayCheckInGround(taget));
 											StartCoroutine(DelayCheckInGround(taget));
@@ -664,7 +664,7 @@ public class CheckEvenForBottle : MonoBehaviour
 									else
 									{
 										yield return new WaitForSeconds(0.15f);
-										if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+										if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 										{
 											StopCoroutine(DelayCheckInGround(taget));
 											StartCoroutine(DelayCheckInGround(taget));
@@ -724,7 +724,7 @@ public class CheckEvenForBottle : MonoBehaviour
 									else
 									{
 										yield return new WaitForSeconds(0.15f);
-										if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+										if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 										{
 											StopCoroutine(DelayCheckInGround(taget));
 											StartCoroutine(DelayCheckInGround(taget));
@@ -772,7 +772,7 @@ public class CheckEvenForBottle : MonoBehaviour
 								else
 								{
 									yield return new WaitForSeconds(0.15f);
-									if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+									if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 									{
 										StopCoroutine(DelayCheckInGround(taget));
 										StartCoroutine(DelayCheckInGround(taget));
@@ -824,7 +824,7 @@ public class CheckEvenForBottle : MonoBehaviour
 									else
 									{
 										yield return new WaitForSeconds(0.15f);
-										if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+										if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 										{
 											StopCoroutine(DelayCheckInGround(taget));
 											StartCoroutine(DelayCheckInGround(taget));
@@ -885,7 +885,7 @@ public class CheckEvenForBottle : MonoBehaviour
 									else
 									{
 										yield return new WaitForSeconds(0.15f);
-										if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+										if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 										{
 											StopCoroutine(DelayCheckInGround(taget));
 											StartCoroutine(DelayCheckInGround(taget));
@@ -933,7 +933,7 @@ public class CheckEvenForBottle : MonoBehaviour
 								else
 								{
 									yield return new WaitForSeconds(0.15f);
-									if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+									if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 									{
 										StopCoroutine(DelayCheckInGround(taget));
 										StartCoroutine(DelayCheckInGround(taget));
@@ -974,7 +974,7 @@ public class CheckEvenForBottle : MonoBehaviour
 								else
 								{
 									yield return new WaitForSeconds(0.15f);
-									if (_myBody.velocity != Vector3.zero && _myBody.angularVelocity != Vector3.zero)
+									if (_myBody.velocity != Vector3.zero || _myBody.angularVelocity != Vector3.zero)
 									{
 										StopCoroutine(DelayCheckInGround(taget));
 										StartCoroutine(DelayCheckInGround(taget));

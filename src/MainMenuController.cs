@@ -705,6 +705,7 @@ public class MainMenuController : MonoBehaviour
         tex.Apply();
 
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
         Save(screenshot);
     }
     public void Save(byte[] bytes)

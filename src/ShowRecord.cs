@@ -33,8 +33,9 @@ public class ShowRecord : MonoBehaviour {
 			{	
 				isShowHistory = true;
 
-					// Replays the path stored for the previous level, Level - 1.
-					ListTG = GameController.instance.model.MapInfo.Find(x => x.ID == GameController.instance.model.Level - 1).ListTemp;
+					// Replays the path stored for the previous level, Level - 1, on the map ID that the
+					// landing code gives it, wrapped from level 221 on.
+					ListTG = GameController.instance.model.MapInfo.Find(x => x.ID == (GameController.instance.checkLoopMap ? GameController.instance.model.Level % 220 : GameController.instance.model.Level - 1)).ListTemp;
 					countListTG = ListTG.Count;
 					tg = 0;
 					replayBottle = Instantiate(tempBottle, new Vector3(ListTG[0].TempX, ListTG[0].TempY, ListTG[0].TempZ), Quaternion.Euler(ListTG[0].RotX, ListTG[0].RotY, ListTG[0].RotZ));

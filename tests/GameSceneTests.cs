@@ -68,6 +68,16 @@ public class GameSceneTests : GameTest
 
 		Assert.Equal(20f, WindController.instance.windStrength);
 		Assert.Equal(2, Mode(ModelID.CityMode).Level);
+
+		// A bottle still sliding at the first look is checked again; the wind comes back all the same.
+		Run(Throw, "wait 0.3", "hit 2");
+		Bottle.GetComponent<Rigidbody>().velocity = new Vector3(0.1f, 0f, 0f);
+		Run("wait 0.4");
+		Bottle.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		Run("wait 1");
+
+		Assert.Equal(20f, WindController.instance.windStrength);
+		Assert.Equal(3, Mode(ModelID.CityMode).Level);
 	}
 
 	[Fact]
@@ -121,6 +131,17 @@ public class GameSceneTests : GameTest
 		Run("wait " + (flight * 0.02f + 0.2f).ToString(System.Globalization.CultureInfo.InvariantCulture));
 
 		Assert.Null(Find("Replay Bottle"));
+	}
+
+	[Fact]
+	public void WonThrowIsReplayedPastTheLastMapOnTheWrappedMap()
+	{
+		Mode(ModelID.Level).Level = 222;
+		Mode(ModelID.Level).MapInfo[2].IsWinThisLevel = true;
+		Mode(ModelID.Level).MapInfo[2].ListTemp = new List<TempBottle> { new TempBottle(), new TempBottle() };
+		Run("tap _btnPlay", "wait 0.02");
+
+		Assert.NotNull(Find("Replay Bottle"));
 	}
 
 	[Fact]
